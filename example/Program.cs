@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-const string Usage = "commands: wait SECONDS | buildings";
+const string Usage = "commands: wait SECONDS | buildings | press BUTTON | release BUTTON | land I OFFSET SPEED | side I | fall";
 
 Scene.Build();
 foreach (var obj in Engine.Objects.Where(o => o.transform.parent == null))
@@ -29,6 +29,21 @@ while ((line = Console.ReadLine()) != null)
                     Console.WriteLine($"{i} x {building.position.x:F2} width {building.localScale.x:F2} height {building.localScale.y:F2} colour ({Math.Clamp(c.r, 0, 1)}, {Math.Clamp(c.g, 0, 1)}, {Math.Clamp(c.b, 0, 1)})");
                 }
                 break;
+            case "press":
+                Scene.Press(words[1]);
+                break;
+            case "release":
+                Scene.Release(words[1]);
+                break;
+            case "land":
+                Scene.Land(int.Parse(words[1]), float.Parse(words[2]), float.Parse(words[3]));
+                break;
+            case "side":
+                Scene.Side(int.Parse(words[1]));
+                break;
+            case "fall":
+                Scene.Fall();
+                break;
             default:
                 throw new FormatException();
         }
@@ -37,6 +52,11 @@ while ((line = Console.ReadLine()) != null)
     {
         Console.WriteLine(Usage);
         continue;
+    }
+    if (Engine.QuitRequested)
+    {
+        Console.WriteLine("quit");
+        break;
     }
     Console.WriteLine(Status());
 }

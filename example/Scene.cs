@@ -1,11 +1,12 @@
-// The host's part: builds the scene in code, wired as the inspector would wire it.
+// The host's part: builds the scene in code, wired as the inspector would wire it, and reports the
+// contacts that the physics engine would.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scene
 {
-    public static GameObject Ninja, Enemy, GameOver;
+    public static GameObject Ninja, Enemy, Floor, GameOver;
     public static Text ScoreText, HiscoreText, BonusText;
     public static TextMesh PointText, Debug1, Debug2, BText;
 
@@ -34,10 +35,10 @@ public static class Scene
         wall.acCollision = Clip("collision");
         building.AddComponent<building_cut>();
 
-        var floor = new GameObject("floor") { tag = "Floor" };
-        floor.transform.position = new Vector3(0, -0.5f);
-        floor.transform.localScale = new Vector3(100000, 1, 1);
-        floor.AddComponent<Collider2D>();
+        Floor = new GameObject("floor") { tag = "Floor" };
+        Floor.transform.position = new Vector3(0, -0.5f);
+        Floor.transform.localScale = new Vector3(100000, 1, 1);
+        Floor.AddComponent<Collider2D>();
 
         var score = new GameObject("score");
         ScoreText = score.AddComponent<Text>();
@@ -75,5 +76,43 @@ public static class Scene
         for (var i = 0; i < Math.Round(seconds / Engine.FrameSeconds); i++) Engine.Frame();
     }
 
+    public static void Press(string button)
+    {
+        Engine.Press(button);
+        Engine.Frame();
+    }
+
+    public static void Release(string button)
+    {
+        Engine.Release(button);
+        Engine.Frame();
+    }
+
     public static GameObject Building(int index) => Enemy.transform.GetChild(index).gameObject;
+
+    public static void Land(int index, float offset, float speed)
+    {
+        var bounds = Building(index).GetComponent<Collider2D>().bounds;
+        var point = new Vector2(bounds.min.x + offset, bounds.max.y);
+        Hit(Building(index), point, new Vector2(0, 1), new Vector2(0, speed));
+        Ninja.transform.position = point;
+        Ninja.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+    }
+
+    public static void Side(int index)
+    {
+        var bounds = Building(index).GetComponent<Collider2D>().bounds;
+        Hit(Building(index), new Vector2(bounds.min.x, (bounds.min.y + bounds.max.y) / 2), new Vector2(-1, 0), Ninja.GetComponent<Rigidbody2D>().velocity * -1);
+    }
+
+    public static void Fall() =>
+        Hit(Floor, new Vector2(Ninja.transform.position.x, 0), new Vector2(0, 1), Ninja.GetComponent<Rigidbody2D>().velocity * -1);
+
+    static void Hit(GameObject other, Vector2 point, Vector2 normal, Vector2 relativeVelocity)
+    {
+        var ninjaCollider = Ninja.GetComponent<Collider2D>();
+        var otherCollider = other.GetComponent<Collider2D>();
+        Engine.Send(Ninja, "OnCollisionEnter2D", new Collision2D { collider = otherCollider, relativeVelocity = relativeVelocity, contacts = new[] { new ContactPoint2D { point = point, normal = normal, collider = otherCollider } } });
+        Engine.Send(other, "OnCollisionEnter2D", new Collision2D { collider = ninjaCollider, relativeVelocity = relativeVelocity * -1, contacts = new[] { new ContactPoint2D { point = point, normal = normal * -1, collider = ninjaCollider } } });
+    }
 }

@@ -45,7 +45,8 @@ public static class Engine
             foreach (var behaviour in Behaviours(true)) Call(behaviour, "FixedUpdate");
         foreach (var behaviour in Behaviours(true)) Call(behaviour, "Update");
         Time.time += Time.deltaTime;
-        foreach (var due in Invokes.Where(i => i.time <= Time.time).ToArray())
+        // Due within float rounding of the frame's end.
+        foreach (var due in Invokes.Where(i => i.time <= Time.time + 1e-4f).ToArray())
         {
             if (!Invokes.Contains(due)) continue;
             if (due.rate > 0) due.time += due.rate;
