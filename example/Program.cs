@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 
-const string Usage = "commands: wait SECONDS | buildings | press BUTTON | release BUTTON | land I OFFSET SPEED | side I | fall";
+const string Usage = "commands: wait SECONDS | buildings | press BUTTON | release BUTTON | land I OFFSET SPEED | side I | fall | click X Y | tone FRAMES";
 
 Scene.Build();
 foreach (var obj in Engine.Objects.Where(o => o.transform.parent == null))
@@ -43,6 +43,15 @@ while ((line = Console.ReadLine()) != null)
                 break;
             case "fall":
                 Scene.Fall();
+                break;
+            case "click":
+                Scene.Click(float.Parse(words[1]), float.Parse(words[2]));
+                break;
+            case "tone":
+                var frames = int.Parse(words[1]);
+                if (frames <= 0) throw new FormatException();
+                var (peak, equal, pitch) = Scene.Tone(frames);
+                Console.WriteLine($"tone peak {peak:F2}, left {(equal ? "=" : "!=")} right, pitch {pitch:F0} Hz");
                 break;
             default:
                 throw new FormatException();

@@ -1,12 +1,13 @@
 // The host's part: builds the scene in code, wired as the inspector would wire it, and reports the
-// contacts that the physics engine would.
+// contacts and audio pulls that the physics engine and the audio device would.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scene
 {
-    public static GameObject Ninja, Enemy, Floor, GameOver;
+    public static GameObject Ninja, Enemy, Floor, GameOver, Sine;
     public static Text ScoreText, HiscoreText, BonusText;
     public static TextMesh PointText, Debug1, Debug2, BText;
 
@@ -55,9 +56,9 @@ public static class Scene
         Debug1 = new GameObject("textDebug1").AddComponent<TextMesh>();
         Debug2 = new GameObject("textDebug2").AddComponent<TextMesh>();
         BText = new GameObject("bText").AddComponent<TextMesh>();
-        var tone = new GameObject("sine");
-        tone.AddComponent<AudioSource>();
-        tone.AddComponent<sine>();
+        Sine = new GameObject("sine");
+        Sine.AddComponent<AudioSource>();
+        Sine.AddComponent<sine>();
         new GameObject("triangle").AddComponent<triangle>();
 
         player.scoreGUI = score;
@@ -86,6 +87,21 @@ public static class Scene
     {
         Engine.Release(button);
         Engine.Frame();
+    }
+
+    public static void Click(float x, float y)
+    {
+        Engine.Click(x, y);
+        Engine.Frame();
+    }
+
+    // Pulls stereo frames at 48 kHz; the pitch counts the left channel's rising zero crossings.
+    public static (float peak, bool equal, float pitch) Tone(int frames)
+    {
+        var data = new float[frames * 2];
+        Engine.Send(Sine, "OnAudioFilterRead", data, 2);
+        var crossings = Enumerable.Range(1, frames - 1).Count(i => data[2 * i - 2] <= 0 && data[2 * i] > 0);
+        return (data.Max(Math.Abs), Enumerable.Range(0, frames).All(i => data[2 * i] == data[2 * i + 1]), crossings * 48000f / frames);
     }
 
     public static GameObject Building(int index) => Enemy.transform.GetChild(index).gameObject;

@@ -189,4 +189,23 @@ public class GameTests
         Scene.Land(0, 3.5f, 5);
         Assert.Equal("(0.42, 4.00)", Scene.BText.text);
     }
+
+    [Fact]
+    public void ToneFollowsTheNinjasHeightUntilStopped()
+    {
+        var (peak, equal, pitch) = Scene.Tone(4800);
+        Assert.Equal(0.05, peak, 0.001);
+        Assert.True(equal);
+        Assert.InRange(pitch, 425, 455);
+        Scene.Land(1, 3, 5);
+        Assert.InRange(Scene.Tone(4800).pitch, Scene.Building(1).transform.localScale.y * 110 - 15, Scene.Building(1).transform.localScale.y * 110 + 15);
+        Scene.Click(20, 60);
+        Assert.Equal(0, Scene.Tone(4800).peak);
+        Scene.Click(20, 20);
+        Assert.Equal(0.05, Scene.Tone(4800).peak, 0.001);
+    }
+
+    [Fact]
+    public void TriangleGetsTheMeshPartsItRequires() =>
+        Assert.Equal(["Transform", "MeshFilter", "MeshRenderer", "triangle"], GameObject.Find("triangle").GetComponents<Component>().Select(c => c.GetType().Name));
 }
