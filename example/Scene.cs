@@ -2,6 +2,7 @@
 // contacts and audio pulls that the physics engine and the audio device would.
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -95,11 +96,12 @@ public static class Scene
         Engine.Frame();
     }
 
-    // Pulls stereo frames at 48 kHz; the pitch counts the left channel's rising zero crossings.
+    // Pulls stereo frames at 48 kHz on a thread of its own, as the audio device does; the pitch
+    // counts the left channel's rising zero crossings.
     public static (float peak, bool equal, float pitch) Tone(int frames)
     {
         var data = new float[frames * 2];
-        Engine.Send(Sine, "OnAudioFilterRead", data, 2);
+        Task.Factory.StartNew(() => Engine.Send(Sine, "OnAudioFilterRead", data, 2), TaskCreationOptions.LongRunning).Wait();
         var crossings = Enumerable.Range(1, frames - 1).Count(i => data[2 * i - 2] <= 0 && data[2 * i] > 0);
         return (data.Max(Math.Abs), Enumerable.Range(0, frames).All(i => data[2 * i] == data[2 * i + 1]), crossings * 48000f / frames);
     }

@@ -9,7 +9,7 @@ public class building_cut : MonoBehaviour
     {
         MeshFilter mf = this.GetComponent<MeshFilter>();
 
-        m = this.GetComponent<Mesh>();
+        m = mf.mesh;
         // Requires a scene object named "bText" with a TextMesh, or Start throws.
         text = GameObject.Find("bText").GetComponent<TextMesh>();
     }

@@ -38,7 +38,7 @@ public class enemy : MonoBehaviour
         // 最後に出現したWALL
         float x;
         // x starts at the template's right edge; each gap of 1 to 3 units then places the next
-        // building's center.
+        // building's left edge.
         x = obj.position.x + obj.localScale.x / 2;
         for(int i = 0; i < WALL_COUNT; i++)
         {
@@ -47,11 +47,10 @@ public class enemy : MonoBehaviour
             // 足場の大きさ
             Vector3 scale = new Vector3(Random.Range(5.0f,9.0f), Random.Range(2.0f,8.0f), 1.0f);
             // オブジェクト作成
-            Transform newObj = Instantiate(obj, new Vector3(x, scale.y/2), obj.rotation, this.transform);
+            Transform newObj = Instantiate(obj, new Vector3(x + scale.x/2, scale.y/2), obj.rotation, this.transform);
             newObj.localScale = scale;
             newObj.GetComponent<Renderer>().material.color = new Color(1, 1, 1, 1);
-            // Advancing by the full width leaves x at half a width past the right edge, so gaps
-            // are wider than the random range.
+            // Advancing by the full width leaves x at the new building's right edge.
             x += newObj.localScale.x;
         }
     }

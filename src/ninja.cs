@@ -88,7 +88,7 @@ public class ninja : MonoBehaviour
                 tame += TAMEATTIME * Time.deltaTime;
             }
             // 離したら飛ばす
-            if(Input.GetButtonUp("Jump"))
+            if(isTame && Input.GetButtonUp("Jump"))
             {
                 Jump(tame);
                 // The charge is cleared after each release so the next jump starts from zero.

@@ -21,8 +21,15 @@ public class sine : MonoBehaviour
     void Start()
     {
         go = GameObject.FindWithTag("Player");
-        // Without a tagged player the tone starts off, but pressing Play would then fail on go.
+        // Without a tagged player the tone starts off, and Play then plays it at 440 Hz.
         playing = (go != null);
+    }
+
+    // The audio thread may not touch the scene, so the height is read here on the main thread.
+    void Update()
+    {
+        // Pitch follows height: 110 Hz per unit, so y of 4 gives 440 Hz.
+        if (go != null) { frequency = go.transform.position.y * 110; }
     }
 
     // 連続で呼ばれる
@@ -33,8 +40,6 @@ public class sine : MonoBehaviour
         {
             return;
         }
-        // Pitch follows height: 110 Hz per unit, so y of 4 gives 440 Hz.
-        frequency = go.transform.position.y * 110;
         // 1サンプルあたりの位相をラジアンで表す
         increment = frequency * 2 * System.Math.PI / sampling_frequency;
 

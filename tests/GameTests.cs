@@ -36,12 +36,12 @@ public class GameTests
         var x = buildings[0].position.x + 3;
         foreach (var building in buildings.Skip(1))
         {
-            Assert.InRange(building.position.x - x, 0.999f, 3.001f);
+            Assert.InRange(building.position.x - building.localScale.x / 2 - x, 0.999f, 3.001f);
             Assert.InRange(building.localScale.x, 5, 9);
             Assert.InRange(building.localScale.y, 2, 8);
             Assert.Equal(0, building.position.y - building.localScale.y / 2, 0.001);
             Assert.Equal(new Color(1, 1, 1), building.GetComponent<Renderer>().material.color);
-            x = building.position.x + building.localScale.x;
+            x = building.position.x + building.localScale.x / 2;
         }
     }
 
@@ -198,6 +198,7 @@ public class GameTests
         Assert.True(equal);
         Assert.InRange(pitch, 425, 455);
         Scene.Land(1, 3, 5);
+        Scene.Wait(0.02f);
         Assert.InRange(Scene.Tone(4800).pitch, Scene.Building(1).transform.localScale.y * 110 - 15, Scene.Building(1).transform.localScale.y * 110 + 15);
         Scene.Click(20, 60);
         Assert.Equal(0, Scene.Tone(4800).peak);

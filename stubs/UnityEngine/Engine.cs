@@ -14,6 +14,7 @@ public static class Engine
     internal static readonly List<Scheduled> Invokes = new();
     internal static readonly HashSet<string> Downs = new(), Ups = new();
     internal static Vector2? PendingClick;
+    internal static int MainThread;
 
     internal class Scheduled
     {
@@ -32,6 +33,7 @@ public static class Engine
         Time.time = 0;
         Time.timeScale = 1;
         QuitRequested = false;
+        MainThread = System.Environment.CurrentManagedThreadId;
     }
 
     public static void Press(string button) => Downs.Add(button);

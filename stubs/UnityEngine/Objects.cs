@@ -34,7 +34,13 @@ public class GameObject : Object
     internal List<Component> components = new();
     internal bool destroyed;
     public string tag = "Untagged";
-    public Transform transform { get; private set; }
+    Transform mainTransform;
+    // Like the engine's, the scene may be touched from the main thread only.
+    public Transform transform
+    {
+        get => Environment.CurrentManagedThreadId == Engine.MainThread ? mainTransform : throw new InvalidOperationException("transform can only be called from the main thread");
+        private set => mainTransform = value;
+    }
     public bool activeSelf { get; private set; } = true;
     internal bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
@@ -46,7 +52,7 @@ public class GameObject : Object
     }
 
     public void SetActive(bool value) => activeSelf = value;
-    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+    public T GetComponent<T>() => typeof(Component).IsAssignableFrom(typeof(T)) ? components.OfType<T>().FirstOrDefault() : throw new ArgumentException(typeof(T).Name + " is not a component");
     public T[] GetComponents<T>() => components.OfType<T>().ToArray();
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
