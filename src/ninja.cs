@@ -187,8 +187,7 @@ public class ninja : MonoBehaviour
         textPoint.text = point.ToString();
         textPoint.transform.position = xy;
         textPoint.gameObject.SetActive(true);
-        Rigidbody2D bonusBody = textPoint.GetComponent<Rigidbody2D>();
-        bonusBody.velocity = new Vector2(0, 2.0f);
+        textPoint.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 2.0f);
         // The popup hides after 0.3 seconds; a new bonus within that time moves it and schedules
         // another hide.
         Invoke("Syometsu", 0.3f);
