@@ -60,7 +60,7 @@ public class ninja : MonoBehaviour
                 this.enemy.SendMessage("Init");
                 scoreGUI.SendMessage("Init");
                 Vector2 pos = transform.position;
-                // Drops the player in above the tallest building, whose top is at most 8.
+                // Puts the player back at a height of 5.5; its x is kept.
                 pos.y       = 5.5f;
                 transform.position = pos;
                 gameover.SetActive(false);

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// These attributes make Unity add a mesh filter and renderer if they are missing.
-/// </summary>
+// These attributes make Unity add a mesh filter and renderer if they are missing.
 [RequireComponent(typeof(MeshFilter))]
 [RequireComponent(typeof(MeshRenderer))]
 public class triangle : MonoBehaviour

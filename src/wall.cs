@@ -14,8 +14,8 @@ public class wall : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        seSource = GetComponent<AudioSource>();
         // Requires an AudioSource on this object for the sounds below.
+        seSource = GetComponent<AudioSource>();
         rb = GetComponent<Rigidbody2D>();
     }
 
